@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ScrollingBg : MonoBehaviour {
+    public GameObject _popupmanager;
+	private float scrollingspeed;
+
+    void Update()
+    {
+        // Scrolling stops on game over, while paused, or while the popup is shown.
+        if (PlayerScript.mb_gameOver || PlayerScript.mb_ApplicationIsPause)
+            return;
+        if (_popupmanager.activeInHierarchy)
+            return;
+		// This frame draws the offset from before the increment. The offset grows by 0.01 per
+		// second and wraps to 0 once it reaches 3.
+		float currentdistance = scrollingspeed;
+		scrollingspeed += 0.01f * Time.deltaTime;
+		if (currentdistance >= 3f)
+			scrollingspeed = 0f;
+		renderer.material.mainTextureOffset = new Vector2(currentdistance,0);
+    }
+}

@@ -130,6 +130,7 @@ public static class Host
 		var filter = c as MeshFilter;
 		var skin = c as SkinnedMeshRenderer;
 		var renderer = c as Renderer;
+		var sprite = c as SpriteRenderer;
 		var camera = c as Camera;
 		if (text != null)
 			return " " + text;
@@ -137,6 +138,8 @@ public static class Host
 			return Size(filter.sharedMesh);
 		if (skin != null)
 			return Size(skin.sharedMesh) + ", " + skin.bones.Length + " bones" + (skin.enabled ? "" : ", hidden");
+		if (sprite != null)
+			return " sprite " + (sprite.sprite ? sprite.sprite.name : "none");
 		if (renderer != null)
 			return (renderer.enabled ? "" : " hidden") + " color " + renderer.material.color.r.ToString("0.00") + ", texture offset " + renderer.material.mainTextureOffset.x.ToString("0.000");
 		if (camera != null)

@@ -35,9 +35,11 @@ public class PopUpHandler : MonoBehaviour {
 		_score.enabled = true;
 		_OrthographicCamera = GameObject.Find("OrthoGraphicMenuCamera").GetComponent<Camera>();
 
-		// Only the POPUP_PAUSE object runs its entry animation and life-bar refresh. At this point
-		// mf_TimerCounter is still 0, since it loads from PlayerPrefs only after this block.
-		if (_score != null && gameObject.name == "POPUP_PAUSE") {
+		// Only the POPUP_PAUSE object runs its entry animation and life-bar refresh. Awake runs
+		// inside Instantiate, before PausePopup renames the "(Clone)", so the name is matched by its
+		// start. At this point mf_TimerCounter is still 0, since it loads from PlayerPrefs only
+		// after this block.
+		if (_score != null && gameObject.name.StartsWith("POPUP_PAUSE")) {
 
 			_score.text = "" + mf_TimerCounter;
 			StartCoroutine (startEntryAnimation(mf_movePosition));

@@ -193,10 +193,11 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void PauseAndResume_HidesThePlayer_KeepsTheScore_AndBringsBackThePausePopup()
+	public void PauseAndResume_HidesThePlayer_KeepsScoreAndLives_AndBringsBackThePausePopup()
 	{
 		Play();
-		Do("wait 1", "click Btn_Pause");
+		RunUntil(() => PopUpHandler.mi_lifeCounter < 3);
+		Do("click Btn_Pause");
 		int saved = Pref("PlayerScore");
 		Assert.True(saved > 0);
 		Assert.True(Find("POPUP_RESUME"));
@@ -207,6 +208,7 @@ public class JobTests : GameTest
 		Assert.True(Horse);
 		Assert.True(Find("POPUP_PAUSE"));
 		Assert.False(Find("POPUP_RESUME"));
+		Assert.False(Find("Life3"));
 		Assert.InRange(Score(), saved / 10, saved / 10 + 5);
 	}
 

@@ -67,7 +67,7 @@ public abstract class GameTest
 		}
 	}
 
-	/// <summary>Runs without touching until a frame after the condition holds, a minute at most.</summary>
+	/// <summary>Runs frames without touching until the condition holds, a minute at most.</summary>
 	protected static void RunUntil(Func<bool> done)
 	{
 		for (int i = 0; i < 3600 && !done(); i++)

@@ -54,15 +54,14 @@ if (meshFilters.Length == 0)
 			foreach(int triangle in meshFilter.sharedMesh.triangles)
 				triangles[ix2++] = triangle + ix0;
 			
-			bones[meshIx] = meshFilter.transform;
-			bindPoses[meshIx] = Matrix4x4.identity;
+			bones[meshIx*3] = meshFilter.transform;
+			bindPoses[meshIx*3] = Matrix4x4.identity;
 			
 			foreach(Vector3 vertex in meshFilter.sharedMesh.vertices)
 			{
 				boneWeights[ix0  ].weight0 = 1;
-				// Every vertex is bound fully to bone slot meshIx, counted before the increment
-				// below.
-				boneWeights[ix0  ].boneIndex0 = meshIx;
+				// Every vertex is bound fully to the first of its source's three bone slots.
+				boneWeights[ix0  ].boneIndex0 = meshIx*3;
 				vertices[ix0++] = vertex;
 			}
 			
@@ -76,12 +75,12 @@ if (meshFilters.Length == 0)
 			
 			meshIx++;
 
-			// Each source must have at least three bones. They go into slots 0, meshIx and
-			// 2*meshIx; for the second renderer (meshIx=2) that is slots 0, 2 and 4.
+			// Each source must have at least three bones. They go into the source's own three
+			// slots; for the second renderer (meshIx=2) that is slots 3, 4 and 5.
 			for(int i = 0 ; i < 3 ; i++)
 			{
-				bones[(i*meshIx)] = meshFilter.bones[i];
-				bindPoses[(i*meshIx)] = Matrix4x4.identity;
+				bones[((meshIx-1)*3+i)] = meshFilter.bones[i];
+				bindPoses[((meshIx-1)*3+i)] = Matrix4x4.identity;
 			}
 			// Sources are disabled so only the merged renderer draws.
 			if(meshFilter)

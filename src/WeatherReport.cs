@@ -95,11 +95,14 @@ public class WeatherReport : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs on both pause and resume, so each call starts another theme fade and another weather
-	/// roll.
+	/// Runs on both pause and resume; each call stops the running fade and weather roll, clears the
+	/// weather and sets the theme again for the hour now.
 	/// </summary>
 	void OnApplicationPause(bool pbool)
 	{
+		StopAllCoroutines();
+		_snowFall.SetActive(false);
+		_rainfall.SetActive(false);
 		SetThemeOfTheGame();
 	}
 

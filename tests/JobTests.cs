@@ -389,6 +389,9 @@ public class JobTests : GameTest
 		SkinnedMeshRenderer horse = Find("HorseBody").GetComponent<SkinnedMeshRenderer>();
 		Assert.Equal(8, horse.sharedMesh.vertexCount);
 		Assert.Equal(6, horse.bones.Length);
+		string[] slots = { "HorsePart0/Bone0", "HorsePart0/Bone1", "HorsePart0/Bone2", "HorsePart1/Bone0", "HorsePart1/Bone1", "HorsePart1/Bone2" };
+		Assert.Equal(slots, horse.bones.Select(b => b.parent.name + "/" + b.name));
+		Assert.Equal(3, horse.sharedMesh.boneWeights[4].boneIndex0);
 		Assert.False(Find("HorsePart0").renderer.enabled);
 	}
 

@@ -35,9 +35,9 @@ public class PopupManager : ButtonManager
 	void OnEnable()
 	{
 		
-		int lg_renderID=PlayerPrefs.GetInt("POPUP_NUMBER");
+		int li_popupNumber=PlayerPrefs.GetInt("POPUP_NUMBER");
 		
-		switch(lg_renderID)
+		switch(li_popupNumber)
 		{
 			// The menu resets lives to 3 and the run's coin count, and hides the remove-ads button
 			// once that purchase has been stored.
@@ -118,7 +118,6 @@ public class PopupManager : ButtonManager
 		
 		mg_selectedObj.transform.FindChild("Total_CoinsTxt").GetComponent<TextMesh>().text = PlayerPrefs.GetInt("TotalCoins").ToString();
 		mg_selectedObj.transform.FindChild("Description2").GetComponent<TextMesh>().text = mi_coinsPurchaseCounter+ " coins";
-		int li_gettotal = PlayerPrefs.GetInt("PlayerScore") / 10;
 		
 		mg_selectedObj.transform.FindChild("Btn_mic").gameObject.SetActive(true);
 	}

@@ -13,7 +13,7 @@ public class PlatFormGeneration : MonoBehaviour {
 	float mf_MaxSpeed = 45f;
 	float mf_swapingDistance = 505f;
 	float mf_timerCounter = 1f;
-	float mf_timerPercentage = 15f;
+	float mf_speedStepInterval = 15f;
 
 	bool mb_ground1_Swap;
 	bool mb_ground2_Swap;
@@ -56,7 +56,7 @@ public class PlatFormGeneration : MonoBehaviour {
 
 		// The timer starts at 1, so the first match is at 15 seconds, then 30 and so on; the
 		// whole-second value stays equal for many frames.
-		if ( (int)mf_timerCounter % mf_timerPercentage == 0) {
+		if ( (int)mf_timerCounter % mf_speedStepInterval == 0) {
 
 			// mb_runLoop lets the step run once per matching second and is re-armed on the first
 			// frame after that second ends.

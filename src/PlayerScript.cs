@@ -12,7 +12,7 @@ public class PlayerScript : MonoBehaviour {
 
 	float mf_actualYPos;
 	float mf_targetYpos = 1.4f;
-	float mf_timerValue = 0.06f;
+	float mf_jumpStep = 0.06f;
 
 	public GUIText _coinTxt ;
 
@@ -97,7 +97,7 @@ public class PlayerScript : MonoBehaviour {
 		while (lb_runloop) {
 
 			transform.position = Vector3.MoveTowards (transform.position, 
-			                                          new Vector3 (transform.position.x, mf_targetYpos, transform.position.z), mf_timerValue);
+			                                          new Vector3 (transform.position.x, mf_targetYpos, transform.position.z), mf_jumpStep);
 			if (transform.position.y == mf_targetYpos) {
 				lb_runloop = false;
 			}
@@ -106,7 +106,7 @@ public class PlayerScript : MonoBehaviour {
 
 		while (!lb_runloop) {
 			transform.position = Vector3.MoveTowards (transform.position, 
-			                                          new Vector3 (transform.position.x, mf_actualYPos, transform.position.z), mf_timerValue);
+			                                          new Vector3 (transform.position.x, mf_actualYPos, transform.position.z), mf_jumpStep);
 			if (transform.position.y == mf_actualYPos) {
 				lb_runloop = true;
 				if(!mb_gameOver){

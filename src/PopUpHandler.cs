@@ -6,9 +6,9 @@ public class PopUpHandler : MonoBehaviour {
 	GameObject _popupManager;
 
 	float mf_movePosition;
-	float mf_time = 0.1f;
+	float mf_moveStep = 0.1f;
 
-	int mf_TimerCounter ;
+	int mi_TimerCounter ;
 	int mi_bestScore ;
 
 	bool mb_highScorePrefab = true;
@@ -37,17 +37,17 @@ public class PopUpHandler : MonoBehaviour {
 
 		// Only the POPUP_PAUSE object runs its entry animation and life-bar refresh. Awake runs
 		// inside Instantiate, before PausePopup renames the "(Clone)", so the name is matched by its
-		// start. At this point mf_TimerCounter is still 0, since it loads from PlayerPrefs only
+		// start. At this point mi_TimerCounter is still 0, since it loads from PlayerPrefs only
 		// after this block.
 		if (_score != null && gameObject.name.StartsWith("POPUP_PAUSE")) {
 
-			_score.text = "" + mf_TimerCounter;
+			_score.text = "" + mi_TimerCounter;
 			StartCoroutine (startEntryAnimation(mf_movePosition));
 			mDecreaseLifebar();
 
 		}
 
-		mf_TimerCounter = PlayerPrefs.GetInt ("PlayerScore");
+		mi_TimerCounter = PlayerPrefs.GetInt ("PlayerScore");
 		stopCounter = false;
 		mi_bestScore = PlayerPrefs.GetInt("BestScore");
 	}
@@ -73,7 +73,7 @@ public class PopUpHandler : MonoBehaviour {
 
 		while (lb_runloop) {
 			
-			gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (gameObject.transform.position.x, pf_movePosition, gameObject.transform.position.z), mf_time);
+			gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (gameObject.transform.position.x, pf_movePosition, gameObject.transform.position.z), mf_moveStep);
 			if (gameObject.transform.position.y == pf_movePosition) {
 				lb_runloop = false;
 			}
@@ -85,7 +85,7 @@ public class PopUpHandler : MonoBehaviour {
 	public void MoveBack(){
 		StartCoroutine (startEntryAnimation( 1.79f ));
 		// Saves the frame count so a later popup handler can resume the score from it in Awake.
-		PlayerPrefs.SetInt("PlayerScore", mf_TimerCounter);
+		PlayerPrefs.SetInt("PlayerScore", mi_TimerCounter);
 		_score.enabled = false;
 	}
 
@@ -93,7 +93,7 @@ public class PopUpHandler : MonoBehaviour {
 		StopAllCoroutines ();
 		mDecreaseLifebar();
 		StartCoroutine (startEntryAnimation( 0f ) );
-		PlayerPrefs.SetInt("PlayerScore", mf_TimerCounter);
+		PlayerPrefs.SetInt("PlayerScore", mi_TimerCounter);
 		_score.enabled = true;
 	}
 
@@ -152,8 +152,8 @@ public class PopUpHandler : MonoBehaviour {
 
 		// Counts frames rather than time; the score is frames/10, so at 60 fps it goes up by 6 per
 		// second.
-		mf_TimerCounter ++;
-		mi_score = mf_TimerCounter / 10;
+		mi_TimerCounter ++;
+		mi_score = mi_TimerCounter / 10;
 
 		_score.text = " " + mi_score;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ScrollingBg : MonoBehaviour {
     public GameObject _popupmanager;
-	private float scrollingspeed;
+	private float scrollingoffset;
 
     void Update()
     {
@@ -13,10 +13,10 @@ public class ScrollingBg : MonoBehaviour {
             return;
 		// This frame draws the offset from before the increment. The offset grows by 0.01 per
 		// second and wraps to 0 once it reaches 3.
-		float currentdistance = scrollingspeed;
-		scrollingspeed += 0.01f * Time.deltaTime;
+		float currentdistance = scrollingoffset;
+		scrollingoffset += 0.01f * Time.deltaTime;
 		if (currentdistance >= 3f)
-			scrollingspeed = 0f;
+			scrollingoffset = 0f;
 		renderer.material.mainTextureOffset = new Vector2(currentdistance,0);
     }
 }

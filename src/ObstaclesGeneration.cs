@@ -39,7 +39,7 @@ public class ObstaclesGeneration : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		//if Obsatcle_gameflag is true
+		//if mb_generateObstacle is true
 		if (mb_generateObstacle) {
 
 			mb_generateObstacle = false;
@@ -70,8 +70,8 @@ public class ObstaclesGeneration : MonoBehaviour {
 			GameObject generatedCoins = Instantiate (mg_COins [coin]) as GameObject;
 			generatedCoins.name = mg_COins [coin].name;
 
-			// Comparing by name works only because line 47 copies the prefab name, dropping
-			// Unity's "(Clone)" suffix.
+			// Comparing by name works only because the obstacle was given the prefab name above,
+			// dropping Unity's "(Clone)" suffix.
 			if (generatedObs.name == "Cave") {
 				generatedCoins.transform.position = 
 					new Vector3 (generatedObs.transform.position.x + mi_coinsadditionalRange, generatedCoins.transform.position.y, generatedCoins.transform.position.z);

@@ -10,8 +10,7 @@ public class iOS_CameraAspetFix : MonoBehaviour {
 		// An orthographic camera gets a forced aspect of X/Y, 3/4 by default.
 		if(camera.isOrthoGraphic)
 		{
-		float newaspectratio = X_ratio/Y_ratio; 
-		camera.aspect = newaspectratio;
+		camera.aspect = X_ratio/Y_ratio;
 		}
 		//1024*768
 		else if(  (camera.aspect > 1.3f  && camera.aspect < 1.4f)) {

@@ -44,11 +44,11 @@ public class WeatherReport : MonoBehaviour
 	/// Random.Range(0,5) returns 0 to 4, so rain has a 1 in 5 chance. Otherwise night gets snow and
 	/// day gets nothing. Effects are only ever switched on here.
 	/// </summary>
-	IEnumerator Effect(bool pmode)
+	IEnumerator Effect(bool pb_isDay)
 	{
 		 yield return new WaitForSeconds(mf_delay);
 		int random = UnityEngine.Random.Range(0,5);		
-			if(!pmode)
+			if(!pb_isDay)
 			{
 				if(random == 1)
 				{
@@ -98,7 +98,7 @@ public class WeatherReport : MonoBehaviour
 	/// Runs on both pause and resume; each call stops the running fade and weather roll, clears the
 	/// weather and sets the theme again for the hour now.
 	/// </summary>
-	void OnApplicationPause(bool pbool)
+	void OnApplicationPause(bool pb_isPause)
 	{
 		StopAllCoroutines();
 		_snowFall.SetActive(false);

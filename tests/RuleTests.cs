@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The branches and error paths that the jobs rest on.</summary>
+/// <summary>The branches and error paths that the features rest on.</summary>
 public class RuleTests : GameTest
 {
 	[Fact]

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job in the list of what the game offers, in its order.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each feature of the game.</summary>
+public class FeatureTests : GameTest
 {
 	[Fact]
 	public void FirstLaunch_GrantsCoinsOnce_AndLoadsTheGameScene()
